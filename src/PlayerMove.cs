@@ -86,6 +86,7 @@ public class PlayerMove : MonoBehaviour
         {
             playerSpeed = 0;
         }
+        playerAnim.SetFloat("Speed_f", playerSpeed);
     }
 
     private void OnTriggerEnter(Collider other)
