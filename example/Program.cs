@@ -48,7 +48,10 @@ public static class Program
                 case "down":
                 case "move":
                     Input.mousePosition = new Vector3(int.Parse(words[1]), int.Parse(words[2]), 0);
-                    Input.SetMouseButton(true);
+                    if (words[0] == "down")
+                    {
+                        Input.SetMouseButton(true);
+                    }
                     return;
                 case "up":
                     Input.SetMouseButton(false);
