@@ -84,15 +84,21 @@ public static class Program
     static void Print()
     {
         string state = !GameStateMng.instance.isGameEnded ? "playing" : player.playerAnim.GetBool("Death_b") ? "lost" : "won";
-        Vector3 look = cameraRig.transform.rotation * Vector3.forward;
         Console.WriteLine($"frame {Time.frameCount} time {Time.time:F2} {state} player {player.transform.position} heading {player.whereToGo}"
-            + $" camera {Math.Round(Math.Atan2(look.x, look.z) * 180 / Math.PI)} pusher {pusher.transform.position}");
+            + $" camera {Yaw(cameraRig.transform)} pusher {pusher.transform.position}");
         foreach (GameObject o in named)
         {
             Rigidbody body = o.GetComponent<Rigidbody>();
             Console.WriteLine($"  {o.name} {o.transform.position} {(o.activeSelf ? "active" : "hidden")} parent {(o.transform.parent == null ? "-" : o.transform.parent.gameObject.name)}"
                 + (body == null ? "" : body.isKinematic ? " kinematic" : " dynamic"));
         }
+    }
+
+    // The heading in whole degrees about y: 0 is +z, 90 is +x.
+    public static int Yaw(Transform t)
+    {
+        Vector3 look = t.rotation * Vector3.forward;
+        return (int)Math.Round(Math.Atan2(look.x, look.z) * 180 / Math.PI);
     }
 
     static GameObject Make(string name, string tag, float x, float y, float z, Transform parent = null)

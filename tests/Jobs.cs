@@ -1,4 +1,3 @@
-using System.Linq;
 using Facebook.Unity;
 using UnityEngine;
 using Xunit;
@@ -31,12 +30,6 @@ public class Jobs
 
     static string Parent(string name) => Find(name).transform.parent.gameObject.name;
 
-    static float Yaw(Transform t)
-    {
-        Vector3 look = t.rotation * Vector3.forward;
-        return (float)System.Math.Round(System.Math.Atan2(look.x, look.z) * 180 / System.Math.PI);
-    }
-
     [Fact]
     public void RunsOnlyWhileTheFingerIsDown()
     {
@@ -58,8 +51,8 @@ public class Jobs
         Assert.Equal(30, player.transform.position.x, 1);
         Assert.True(player.transform.position.z > 3);
         Assert.True(player.whereToGo.z > 0 && player.whereToGo.x == 0);
-        Assert.Equal(0, Yaw(player.playerMesh.transform));
-        Assert.Equal(0, Yaw(Program.cameraRig.transform));
+        Assert.Equal(0, Program.Yaw(player.playerMesh.transform));
+        Assert.Equal(0, Program.Yaw(Program.cameraRig.transform));
         Assert.Equal(player.transform.position.z, Program.cameraRig.transform.position.z, 1);
         // Passing the same turn point again changes nothing.
         Get<PlayerDestinationManager>("TurnPoint").whereToMove = 2;
@@ -78,7 +71,7 @@ public class Jobs
         Play("down 540 960", "frames 10", "move 479 960", "frames 200");
         Assert.True(player.whereToGo.x > 0 && player.whereToGo.z == 0);
         Assert.Equal(1, Program.cameraRig.currentRotation);
-        Assert.Equal(90, Yaw(Program.cameraRig.transform));
+        Assert.Equal(90, Program.Yaw(Program.cameraRig.transform));
     }
 
     [Fact]
@@ -156,8 +149,8 @@ public class Jobs
         Play("frames 120");
         Assert.InRange(Find("Patrol").transform.position.x, 7.9f, 12.1f);
         Assert.InRange(Find("Lift").transform.position.y, 1.9f, 6.1f);
-        Assert.NotEqual(0, Yaw(Find("Spinner").transform));
-        Assert.NotEqual(0, Yaw(Find("Tornado").transform));
+        Assert.NotEqual(0, Program.Yaw(Find("Spinner").transform));
+        Assert.NotEqual(0, Program.Yaw(Find("Tornado").transform));
         Program.pusher.transform.position = Find("Patrol").transform.position;
         Play("frames 2");
         float x = Find("Patrol").transform.position.x, y = Find("Patrol").transform.position.y;
