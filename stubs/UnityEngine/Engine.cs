@@ -266,12 +266,13 @@ namespace UnityEngine
                 body.transform.position += body.velocity * fixedDeltaTime;
             }
             List<BoxCollider> boxes = live.Select(o => o.GetComponent<BoxCollider>()).Where(c => c != null).ToList();
+            bool[] hasBody = boxes.Select(c => c.GetComponent<Rigidbody>() != null).ToArray();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < boxes.Count; i++)
             {
                 for (int j = i + 1; j < boxes.Count; j++)
                 {
-                    if ((boxes[i].GetComponent<Rigidbody>() != null || boxes[j].GetComponent<Rigidbody>() != null) && Overlap(boxes[i], boxes[j]))
+                    if ((hasBody[i] || hasBody[j]) && Overlap(boxes[i], boxes[j]))
                     {
                         now.Add((boxes[i], boxes[j]));
                     }
