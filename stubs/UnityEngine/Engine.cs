@@ -80,8 +80,13 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Live()
         {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>()
-                .Where(b => b.enabled && b.awoken).ToList();
+            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(IsLive).ToList();
+        }
+
+        // Awake, enabled, not destroyed, and on an object active in the hierarchy.
+        static bool IsLive(MonoBehaviour behaviour)
+        {
+            return !behaviour.destroyed && behaviour.awoken && behaviour.enabled && behaviour.gameObject.activeInHierarchy;
         }
 
         static void StartPending()
@@ -100,7 +105,7 @@ namespace UnityEngine
         // Update and FixedUpdate go only to started behaviours still live when their turn comes.
         static void Call(MonoBehaviour behaviour, string message)
         {
-            if (behaviour.started && !behaviour.destroyed && behaviour.enabled && behaviour.gameObject.activeInHierarchy)
+            if (behaviour.started && IsLive(behaviour))
             {
                 Send(behaviour, message);
             }
@@ -121,7 +126,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour behaviour in o.components.OfType<MonoBehaviour>().ToList())
             {
-                if (!behaviour.destroyed && behaviour.awoken && behaviour.enabled && o.activeInHierarchy)
+                if (IsLive(behaviour))
                 {
                     Send(behaviour, message, argument);
                 }
