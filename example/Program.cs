@@ -111,7 +111,7 @@ public static class Program
     }
 
     // A box standing on the object's feet, and optionally a rigidbody.
-    static T Solid<T>(GameObject o, bool trigger, Vector3 size, bool? kinematic = null) where T : Component
+    static GameObject Solid(GameObject o, bool trigger, Vector3 size, bool? kinematic = null)
     {
         BoxCollider box = o.AddComponent<BoxCollider>();
         box.isTrigger = trigger;
@@ -121,14 +121,12 @@ public static class Program
         {
             o.AddComponent<Rigidbody>().isKinematic = kinematic.Value;
         }
-        return o.GetComponent<T>();
+        return o;
     }
 
     static GameObject Obstacle(string name, float x, float y, float z, bool kinematic, Transform parent = null)
     {
-        GameObject o = Make(name, "obstacle", x, y, z, parent);
-        Solid<Rigidbody>(o, true, new Vector3(1, 1, 1), kinematic);
-        return o;
+        return Solid(Make(name, "obstacle", x, y, z, parent), true, new Vector3(1, 1, 1), kinematic);
     }
 
     // Scene 0 is the full level: a road along +x, a turn to +z and the finish. Scene 1 is a
@@ -144,7 +142,7 @@ public static class Program
         GameObject runner = Make("Player", "Player", 0, 0, 0);
         player = runner.AddComponent<PlayerMove>();
         player.navMeshAgent = runner.AddComponent<NavMeshAgent>();
-        Solid<Rigidbody>(runner, false, new Vector3(1, 2, 1), true);
+        Solid(runner, false, new Vector3(1, 2, 1), true);
         runner.AddComponent<AnimationOfsetMaker>();
         runner.AddComponent<Player_Crouch>();
         player.playerMesh = Make("PlayerMesh", "Untagged", 0, 0, 0, runner.transform);
@@ -168,7 +166,7 @@ public static class Program
         pusher.navMeshAgent = push.AddComponent<NavMeshAgent>();
         pusher.mainCam = view.AddComponent<Camera>();
         pusher.camForEulers = rig;
-        Solid<Rigidbody>(push, true, new Vector3(2, 1, 2), true);
+        Solid(push, true, new Vector3(2, 1, 2), true);
         GameObject tornado = Make("Tornado", "Untagged", 6, 0, -3, push.transform);
         tornado.AddComponent<TornadoRotate>().turnSpeed = new Vector3(0, 10, 0);
         TornadoParticleManager particles = tornado.AddComponent<TornadoParticleManager>();
@@ -183,19 +181,19 @@ public static class Program
         barrel.AddComponent<ObsticleMove>().rb = barrel.GetComponent<Rigidbody>();
         if (!full)
         {
-            Solid<Collider>(Make("Finish", "finish", 24, 0, 0), true, new Vector3(1, 2, 4));
+            Solid(Make("Finish", "finish", 24, 0, 0), true, new Vector3(1, 2, 4));
             return;
         }
 
         road.AddComponent<NextObject>().nextObject = Make("Road2", "Untagged", 30, 0, 15);
-        PlayerDestinationManager turn = Solid<Collider>(Make("TurnPoint", "pointtoturn", 30, 0, 0), true, new Vector3(1, 2, 1)).gameObject.AddComponent<PlayerDestinationManager>();
+        PlayerDestinationManager turn = Solid(Make("TurnPoint", "pointtoturn", 30, 0, 0), true, new Vector3(1, 2, 1)).AddComponent<PlayerDestinationManager>();
         turn.whereToMove = 0;
         turn.wherePlayerFixed = 30;
-        Solid<Collider>(Make("RoadEnd", "endoftheroad", 29, 0, 0), true, new Vector3(1, 2, 1)).gameObject.AddComponent<CameraTurnManager>().whereToGo = 0;
+        Solid(Make("RoadEnd", "endoftheroad", 29, 0, 0), true, new Vector3(1, 2, 1)).AddComponent<CameraTurnManager>().whereToGo = 0;
         GameObject row = Make("GoldRow", "Untagged", 3, 0, 0);
         for (int i = 0; i < 2; i++)
         {
-            Solid<Rigidbody>(Make("Gold" + (i + 1), "gold", 3 + i * 0.5f, 0, 0, row.transform), false, new Vector3(1, 1, 1), true).gameObject.AddComponent<Gold_Unparent>();
+            Solid(Make("Gold" + (i + 1), "gold", 3 + i * 0.5f, 0, 0, row.transform), false, new Vector3(1, 1, 1), true).AddComponent<Gold_Unparent>();
         }
 
         Obstacle_Move_RightLeft patrol = Obstacle("Patrol", 10, 0, -8, true).AddComponent<Obstacle_Move_RightLeft>();
@@ -219,7 +217,7 @@ public static class Program
         prefabs.SetActive(false);
         GameObject ball = new GameObject("Ball") { tag = "obstacle" };
         ball.transform.SetParent(prefabs.transform);
-        Solid<Collider>(ball, true, new Vector3(1, 1, 1), false);
+        Solid(ball, true, new Vector3(1, 1, 1), false);
         Obstacle_Spawner spawner = Make("Spawner", "Untagged", 40, 10, 10).AddComponent<Obstacle_Spawner>();
         spawner.objectToSpawn = ball;
         spawner.forceToAdd = new Vector3(0, 5, 0);
@@ -228,6 +226,6 @@ public static class Program
         cube.transform.SetParent(prefabs.transform);
         Make("Grid", "Untagged", 50, 0, 50).AddComponent<Obstacle_Sinus>().objectToSpawn = cube;
         Make("Hint", "Untagged", 0, 3, 0).AddComponent<ObjectDeactiver>();
-        Solid<Collider>(Make("Finish", "finish", 30, 0, 30), true, new Vector3(4, 2, 1));
+        Solid(Make("Finish", "finish", 30, 0, 30), true, new Vector3(4, 2, 1));
     }
 }
