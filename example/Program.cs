@@ -84,7 +84,7 @@ public static class Program
     static void Print()
     {
         string state = !GameStateMng.instance.isGameEnded ? "playing" : player.playerAnim.GetBool("Death_b") ? "lost" : "won";
-        Console.WriteLine($"frame {Time.frameCount} time {Time.time:F2} {state} player {player.transform.position} heading {player.whereToGo}"
+        Console.WriteLine($"frame {Time.frameCount} time {Time.time:F2} {state} player {player.transform.position} heading {player.whereToGo} facing {Yaw(player.playerMesh.transform)}"
             + $" camera {Yaw(cameraRig.transform)} pusher {pusher.transform.position}");
         foreach (GameObject o in named)
         {
@@ -146,7 +146,6 @@ public static class Program
         runner.AddComponent<AnimationOfsetMaker>();
         runner.AddComponent<Player_Crouch>();
         player.playerMesh = Make("PlayerMesh", "Untagged", 0, 0, 0, runner.transform);
-        player.playerMesh.transform.rotation = Quaternion.Euler(0, 90, 0);
         player.playerAnim = player.playerMesh.AddComponent<Animator>();
         player.carPusher = Make("CarPusher", "Untagged", -1, 0, 0, runner.transform);
         player.carPusher.SetActive(false);

@@ -59,9 +59,9 @@ public class PlayerMove : MonoBehaviour
         speed = 0.22f;
         targetPosForLerp = transform.position;
         finalTargetPos = transform.position;
-        // The run starts heading along +x.
+        // The run starts heading along +x, with the mesh already facing it.
         SetDestination(1);
-        playerTargetRotation = playerMesh.transform.rotation;
+        playerMesh.transform.rotation = playerTargetRotation;
     }
 
     void FixedUpdate()

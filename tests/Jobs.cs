@@ -37,6 +37,7 @@ public class Jobs
         Assert.True(player.transform.position.x > 3);
         Assert.Equal(0, player.transform.position.z);
         Assert.Equal(1, player.playerAnim.GetFloat("Speed_f"));
+        Assert.Equal(90, Program.Yaw(player.playerMesh.transform));
         Play("up", "frames 1");
         float x = player.transform.position.x;
         Play("frames 20");
