@@ -5,11 +5,11 @@ using Xunit;
 // The stand-ins hold static state, so the tests run one at a time, each from a fresh scene 0.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class Jobs
+public class GameTests
 {
     PlayerMove player => Program.player;
 
-    public Jobs()
+    public GameTests()
     {
         Time.timeScale = 1;
         Input.SetMouseButton(false);
