@@ -1,4 +1,4 @@
-// The start: the host's part of the game, as Unity's player would do it. It holds the build's
+// The host's part of the game, as Unity's player would do it. It holds the build's
 // scenes, made from the project's components and wired as the Inspector wires them, feeds the
 // touches and keys read from standard input, runs frames and prints what happens.
 using System;
